@@ -18,6 +18,9 @@ namespace QuaneniaSoftware.UIStudio.Bar
 /// </summary>
 public class BarLayoutXmlSerializer {
 	
+	internal const string BarCommandLinkXmlElementName = "CommandLink";
+	internal const string BarCommandXmlElementName = "Command";
+
 	// Private
 	private BarManager barManager;
 	private bool       complete = false;

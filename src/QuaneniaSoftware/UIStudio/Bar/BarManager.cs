@@ -263,7 +263,7 @@ namespace QuaneniaSoftware.UIStudio.Bar
 				HookUpPatches();
 		}
 
-		private void LinkHandler(object sender, BarProcessEventArgs e) {
+		internal void LinkHandler(object sender, BarProcessEventArgs e) {
 			switch (e.Flag) {
 
 				case BarProcessFlag.GetBarManager:
@@ -697,7 +697,7 @@ namespace QuaneniaSoftware.UIStudio.Bar
 		/// text box only closes popups. A popup link becomes the selected link, raises the popup
 		/// event, and moves selection into the popup that opened.
 		/// </summary>
-		private static void RaiseCommandClick(BarCommandLink cmdLink, bool forceClick) {
+		internal static void RaiseCommandClick(BarCommandLink cmdLink, bool forceClick) {
 
 			// Get the top level control
 			IBarControl topLevel = (cmdLink != null) ? GetTopLevelBarControl(cmdLink.BarControl) : null;
