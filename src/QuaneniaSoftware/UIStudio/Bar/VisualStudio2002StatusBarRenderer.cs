@@ -140,7 +140,7 @@ namespace QuaneniaSoftware.UIStudio.Bar {
             Rectangle workingBounds = new Rectangle(bounds.Left + panel.Padding.Left, bounds.Top + panel.Padding.Top, bounds.Width - panel.Padding.Left - panel.Padding.Right, bounds.Height - panel.Padding.Top - panel.Padding.Bottom);
 
             // Check for an image
-            Image image = panel.GetImage();
+            Image image = panel.GetActiveImage();
             // The image takes space out of workingBounds before the text is laid out. Text
             // therefore never overlaps the image.
             if (image != null) {
@@ -156,7 +156,7 @@ namespace QuaneniaSoftware.UIStudio.Bar {
                 // 20-pixel area gets a top offset of 2.
                 int imageTop = workingBounds.Top + (workingBounds.Height - imageSize.Height) / 2;
                 int imageLeft;
-                if (panel.ImageLayoutStyle == StatusBarLabelPanelImageLayoutStyle.Left) {
+                if (panel.ImageLayoutStyle == StatusBarLabelPanelImageLayoutStyle.ImageThenText) {
                     imageLeft = workingBounds.Left;
                     workingBounds.X += width;
                     workingBounds.Width -= width;
