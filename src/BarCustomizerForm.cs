@@ -283,6 +283,7 @@ internal class BarCustomizerForm : System.Windows.Forms.Form {
         this.commandListBox.Size = new System.Drawing.Size(192, 268);
         this.commandListBox.TabIndex = 1;
         this.commandListBox.UseCommandName = true;
+        this.commandListBox.KeyDown += new System.Windows.Forms.KeyEventHandler(this.commandListBox_KeyDown);
         this.commandListBox.SelectedIndexChanged += new System.EventHandler(this.commandListBox_SelectedIndexChanged);
         // 
         // createStandardCommandsLinkLabel
@@ -833,7 +834,7 @@ internal class BarCustomizerForm : System.Windows.Forms.Form {
             // The AddCommandLink calls with a null control create links without attaching them, so
             // they can be nested under the popup button. If "Menu.Menu" is missing, the whole
             // group adds nothing and counts 0.
-            count += this.AddPopupButtonLink(barControl, "Menu.Menu", ResourceStrings.GetString("ᒏᒯᓒᓕᓎ"), new QuaneniaSoftware.UIStudio.Bar.BarCommandLink[] {
+            count += this.AddPopupButtonLink(barControl, "Menu.Menu", BarResourceStrings.GetString("ᒏᒯᓒᓕᓎ"), new QuaneniaSoftware.UIStudio.Bar.BarCommandLink[] {
                 this.AddCommandLink((IBarControl)null, "Standard.New", false),
                 this.AddCommandLink((IBarControl)null, "Standard.Open", false),
                 this.AddCommandLink((IBarControl)null, "Standard.Properties", false),
@@ -844,7 +845,7 @@ internal class BarCustomizerForm : System.Windows.Forms.Form {
                 this.AddCommandLink((IBarControl)null, "Standard.PrintPreview", false),
                 this.AddCommandLink((IBarControl)null, "Standard.Exit", true),
             });
-            count += this.AddPopupButtonLink(barControl, "Menu.Menu", ResourceStrings.GetString("ᒏᒮᓍᓒᓝ"), new QuaneniaSoftware.UIStudio.Bar.BarCommandLink[] {
+            count += this.AddPopupButtonLink(barControl, "Menu.Menu", BarResourceStrings.GetString("ᒏᒮᓍᓒᓝ"), new QuaneniaSoftware.UIStudio.Bar.BarCommandLink[] {
                 this.AddCommandLink((IBarControl)null, "Edit.Undo", false),
                 this.AddCommandLink((IBarControl)null, "Edit.Redo", false),
                 this.AddCommandLink((IBarControl)null, "Edit.Cut", true),
@@ -855,15 +856,15 @@ internal class BarCustomizerForm : System.Windows.Forms.Form {
                 this.AddCommandLink((IBarControl)null, "Edit.Find", true),
             });
             // An empty array still adds the popup button itself, which counts 1.
-            count += this.AddPopupButtonLink(barControl, "Menu.Menu", ResourceStrings.GetString("ᒏᒿᓒᓎᓠ"), new QuaneniaSoftware.UIStudio.Bar.BarCommandLink[0]);
-            count += this.AddPopupButtonLink(barControl, "Menu.Menu", ResourceStrings.GetString("ᒏᒽᓘᓘᓕᓜ"), new QuaneniaSoftware.UIStudio.Bar.BarCommandLink[] {
+            count += this.AddPopupButtonLink(barControl, "Menu.Menu", BarResourceStrings.GetString("ᒏᒿᓒᓎᓠ"), new QuaneniaSoftware.UIStudio.Bar.BarCommandLink[0]);
+            count += this.AddPopupButtonLink(barControl, "Menu.Menu", BarResourceStrings.GetString("ᒏᒽᓘᓘᓕᓜ"), new QuaneniaSoftware.UIStudio.Bar.BarCommandLink[] {
                 this.AddCommandLink((IBarControl)null, "Company.Compose", false),
                 this.AddCommandLink((IBarControl)null, "Company.Receive", false),
             });
-            count += this.AddPopupButtonLink(barControl, "Menu.Menu", ResourceStrings.GetString("ᒏᓀᓒᓗᓍᓘᓠ"), new QuaneniaSoftware.UIStudio.Bar.BarCommandLink[] {
+            count += this.AddPopupButtonLink(barControl, "Menu.Menu", BarResourceStrings.GetString("ᒏᓀᓒᓗᓍᓘᓠ"), new QuaneniaSoftware.UIStudio.Bar.BarCommandLink[] {
                 this.AddCommandLink((IBarControl)null, "Window.WindowList", false),
             });
-            count += this.AddPopupButtonLink(barControl, "Menu.Menu", ResourceStrings.GetString("ᒏᒱᓎᓕᓙ"), new QuaneniaSoftware.UIStudio.Bar.BarCommandLink[] {
+            count += this.AddPopupButtonLink(barControl, "Menu.Menu", BarResourceStrings.GetString("ᒏᒱᓎᓕᓙ"), new QuaneniaSoftware.UIStudio.Bar.BarCommandLink[] {
                 this.AddCommandLink((IBarControl)null, "Format.FontSelect", false),
                 this.AddCommandLink((IBarControl)null, "Format.AlignLeft", false),
                 this.AddCommandLink((IBarControl)null, "Format.AlignCenter", false),
