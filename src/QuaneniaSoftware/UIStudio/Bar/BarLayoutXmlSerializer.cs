@@ -121,7 +121,7 @@ public class BarLayoutXmlSerializer {
 			int barCommaPos = barAssemblyName.IndexOf(',');
 			if (barCommaPos > 0)
 				barAssemblyName = barAssemblyName.Substring(0, barCommaPos);
-			commandType = @"QuaneniaSoftware.UIStudio.Bar.Commands." + commandType + @", " + barAssemblyName;
+			commandType = @"QuaneniaSoftware.UIStudio.Bar." + commandType + @", " + barAssemblyName;
 		}
 		
 		// Attempt to cast
@@ -137,9 +137,9 @@ public class BarLayoutXmlSerializer {
 
 		// Attempt to instantiate
 		try {
-			// The command type must have a public constructor taking name, category, text and
+			// The command type must have a public constructor taking category, name, text and
 			// image index in that order.
-			command = (BarCommand)Activator.CreateInstance(tempType, new Object[] {name, category, text, imageIndex});
+			command = (BarCommand)Activator.CreateInstance(tempType, new Object[] {category, name, text, imageIndex});
 		}
 		catch {
 			this.ThrowException(String.Format(@"Unable to instantiate type '{0}'.", commandType));
@@ -178,7 +178,7 @@ public class BarLayoutXmlSerializer {
 		string name = this.ReadRequiredAttribute(@"Command", @"Name");
 		
 		// Find existing command
-		BarCommand command = barManager.Commands[category + @":" + name];
+		BarCommand command = barManager.Commands[category + @"." + name];
 		
 		if (!xmlReader.IsEmptyElement) {
 			int depth = xmlReader.Depth;
@@ -212,7 +212,7 @@ public class BarLayoutXmlSerializer {
 		string name = this.ReadRequiredAttribute(@"Command", @"Name");
 		
 		// Find existing command
-		BarCommand command = barManager.Commands[category + @":" + name];
+		BarCommand command = barManager.Commands[category + @"." + name];
 		
 		if (!xmlReader.IsEmptyElement) {
 			int depth = xmlReader.Depth;

@@ -258,6 +258,8 @@ namespace QuaneniaSoftware.UIStudio.Bar
 		}
 
 		void ISupportInitialize.EndInit() {
+			isDeserializing = false;
+			RebuildKeyboardShortcutTable();
 			// Hooks are attached only at run time, after initialization.
 			if (!DesignMode)
 				HookUpPatches();
@@ -422,7 +424,7 @@ namespace QuaneniaSoftware.UIStudio.Bar
 			CommandLinkHandler(new BarProcessEventArgs(BarProcessFlag.Layout, null));
 		}
 
-		private void menu_Popup(object sender, System.EventArgs e) {
+		internal void menu_Popup(object sender, System.EventArgs e) {
 			PopupMenu popupMenu = (PopupMenu)sender;
 			BarCommandLink popupLink = (BarCommandLink)popupMenu.Tag;
 			foreach (BarCommandLink cmdLink in popupMenu.CommandLinks)

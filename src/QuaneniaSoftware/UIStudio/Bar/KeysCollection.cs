@@ -1,0 +1,9 @@
+using System.Collections;
+
+namespace QuaneniaSoftware.UIStudio.Bar {
+	/// <summary>
+	/// Represents a collection of keys.
+	/// </summary>
+	internal class KeysCollection : CollectionBase {
+	}
+}
