@@ -1,7 +1,9 @@
 using System;
 using System.ComponentModel;
 using System.IO;
+using System.Reflection;
 using System.Text;
+using System.Xml;
 using Xunit;
 
 namespace QuaneniaSoftware.UIStudio.Bar.Tests
@@ -44,6 +46,21 @@ namespace QuaneniaSoftware.UIStudio.Bar.Tests
 		{
 			ApplicationException e = ReadLayout("<Layout Version=\"1.0\"/>");
 			Assert.Contains("During processing of the \"Root\" element, unrecognized child tag \"Layout\" was encountered.", e.Message);
+		}
+
+		[Fact]
+		public void ReadNewCommand_ExpandsABareTypeNameIntoTheCommandsNamespace_AndKeepsCategoryAndName()
+		{
+			XmlTextReader reader = new XmlTextReader(new StringReader("<Command Type=\"BarButtonCommand\" Category=\"Standard\" Name=\"New\" Text=\"New\" ImageIndex=\"2\"/>"));
+			reader.MoveToContent();
+			BarLayoutXmlSerializer serializer = new BarLayoutXmlSerializer();
+			typeof(BarLayoutXmlSerializer).GetField("xmlReader", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(serializer, reader);
+
+			BarCommand command = serializer.ReadNewCommand();
+
+			Assert.IsType<BarButtonCommand>(command);
+			Assert.Equal("Standard.New", command.FullName);
+			Assert.Equal(2, command.ImageIndex);
 		}
 
 		// Adds a link to the parent menu and opens a popup menu from it.
