@@ -20,7 +20,7 @@ namespace QuaneniaSoftware.UIStudio.Bar
 		/// <summary>
 		/// Gets the commands of the manager.
 		/// </summary>
-		internal BarCommandCollection Commands {
+		public BarCommandCollection Commands {
 			get { return commands; }
 		}
 
@@ -42,7 +42,7 @@ namespace QuaneniaSoftware.UIStudio.Bar
 		/// Gets or sets the control that hosts the dock areas. Setting it moves the dock areas to the
 		/// control; with null, the root form of the designer host becomes the parent form.
 		/// </summary>
-		internal Control HostContainerControl {
+		public Control HostContainerControl {
 			get { return parentControl; }
 			set {
 				SetHostControl(value, true);
