@@ -1,5 +1,6 @@
 using System;
 using System.Collections;
+using System.ComponentModel;
 using System.ComponentModel.Design;
 using System.IO;
 using System.Text;
@@ -32,6 +33,13 @@ namespace QuaneniaSoftware.UIStudio.Bar
 		}
 
 		/// <summary>
+		/// Gets the standalone toolbars of the manager, whose links get update events.
+		/// </summary>
+		internal ArrayList ToolBars {
+			get { return toolBars; }
+		}
+
+		/// <summary>
 		/// Gets the popup menus of the manager.
 		/// </summary>
 		internal PopupMenuCollection PopupMenus {
@@ -40,11 +48,17 @@ namespace QuaneniaSoftware.UIStudio.Bar
 
 		/// <summary>
 		/// Gets or sets the control that hosts the dock areas. Setting it moves the dock areas to the
-		/// control; with null, the root form of the designer host becomes the parent form.
+		/// control; with null, the root form of the designer host becomes the parent form. While the
+		/// manager is initializing, the control is only kept, and EndInit moves the dock areas to it
+		/// once the host's other controls are added.
 		/// </summary>
 		public Control HostContainerControl {
 			get { return parentControl; }
 			set {
+				if (isDeserializing) {
+					parentControl = value;
+					return;
+				}
 				SetHostControl(value, true);
 				ResetUpdateTimer();
 			}
@@ -61,7 +75,8 @@ namespace QuaneniaSoftware.UIStudio.Bar
 		/// Gets or sets the selected mode. A dockable toolbar that has modes is active only in those
 		/// modes, as when a layout is read.
 		/// </summary>
-		internal string SelectedMode {
+		[Category("Behavior"), DefaultValue(null), Description("The mode in which the dockable toolbars that have modes are active.")]
+		public string SelectedMode {
 			get { return selectedMode; }
 			set {
 				if (selectedMode == value)
@@ -116,6 +131,18 @@ namespace QuaneniaSoftware.UIStudio.Bar
 		}
 
 		#endregion
+
+		/// <summary>
+		/// Releases the resources used by the manager: the update timer stops.
+		/// </summary>
+		protected override void Dispose(bool disposing) {
+			if (disposing) {
+				disposed = true;
+				updateTimer.Stop();
+				updateTimer.Dispose();
+			}
+			base.Dispose(disposing);
+		}
 
 		#region Layout
 

@@ -260,6 +260,8 @@ namespace QuaneniaSoftware.UIStudio.Bar
 		void ISupportInitialize.EndInit() {
 			isDeserializing = false;
 			RebuildKeyboardShortcutTable();
+			if (parentControl != null)
+				HostContainerControl = parentControl;
 			// Hooks are attached only at run time, after initialization.
 			if (!DesignMode)
 				HookUpPatches();

@@ -10,7 +10,8 @@ namespace QuaneniaSoftware.UIStudio.Bar.Design {
 	internal class BarModesEditor : UITypeEditor {
 
 		/// <summary>
-		/// Shows the dialog and stores the modes it returns in the toolbar's collection, which is returned.
+		/// Shows the dialog and stores the modes it returns in the toolbar's collection, which is returned;
+		/// each mode is handed on to the manager, which offers it next time.
 		/// </summary>
 		public override object EditValue(ITypeDescriptorContext context, IServiceProvider provider, object value) {
 			DockableToolBar toolBar = (DockableToolBar)context.Instance;
@@ -22,8 +23,10 @@ namespace QuaneniaSoftware.UIStudio.Bar.Design {
 			dialog.ShowDialog();
 			context.OnComponentChanging();
 			toolBar.Modes.Clear();
-			foreach (string mode in dialog.GetModes())
+			foreach (string mode in dialog.GetModes()) {
 				toolBar.Modes.Add(mode);
+				toolBar.BarManager.Process(new BarProcessEventArgs(BarProcessFlag.NotifyModeAdded, mode));
+			}
 			context.OnComponentChanged();
 			dialog.Dispose();
 			return value;
