@@ -1,3 +1,5 @@
+using System;
+using System.Drawing;
 using System.Windows.Forms;
 using QuaneniaSoftware.WinUICore;
 
@@ -8,6 +10,8 @@ namespace QuaneniaSoftware.UIStudio.Bar {
 	internal class BarCommandListBox : ListBox {
 		private BarManager barManager;
 		private bool useCommandName;
+		private int dragIndex = -1;
+		private Point dragStart;
 
 		/// <summary>
 		/// Gets or sets the <see cref="BarManager"/> whose renderer draws the commands.
@@ -30,6 +34,29 @@ namespace QuaneniaSoftware.UIStudio.Bar {
 		/// </summary>
 		public BarCommand SelectedCommand {
 			get { return (BarCommand)this.SelectedItem; }
+		}
+
+		/// <summary>
+		/// Keeps the item under the left button, whose drag may start.
+		/// </summary>
+		protected override void OnMouseDown(MouseEventArgs e) {
+			base.OnMouseDown(e);
+			this.dragIndex = (e.Button == MouseButtons.Left) ? this.IndexFromPoint(e.Location) : -1;
+			this.dragStart = e.Location;
+		}
+
+		/// <summary>
+		/// Starts a drag of the command under the left button once the mouse leaves the drag size; a bar in
+		/// customize mode takes the drop.
+		/// </summary>
+		protected override void OnMouseMove(MouseEventArgs e) {
+			base.OnMouseMove(e);
+			if ((e.Button != MouseButtons.Left) || (this.dragIndex == -1)) return;
+			Size dragSize = SystemInformation.DragSize;
+			if ((Math.Abs(e.X - this.dragStart.X) <= dragSize.Width / 2) && (Math.Abs(e.Y - this.dragStart.Y) <= dragSize.Height / 2)) return;
+			object command = this.Items[this.dragIndex];
+			this.dragIndex = -1;
+			this.DoDragDrop(new DataObject(typeof(BarCommand).FullName, command), DragDropEffects.Copy);
 		}
 
 		/// <summary>

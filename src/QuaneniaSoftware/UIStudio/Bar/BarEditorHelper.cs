@@ -1,3 +1,4 @@
+using System.Collections;
 using System.ComponentModel.Design;
 using System.Drawing;
 using System.Windows.Forms;
@@ -8,6 +9,7 @@ namespace QuaneniaSoftware.UIStudio.Bar {
 	/// </summary>
 	internal static class BarEditorHelper {
 		private static PopupMenuDesignerForm popupMenuDesigner;
+		private static Hashtable customizers = new Hashtable();
 
 		/// <summary>
 		/// Gets the open popup menu designer, or <see langword="null"/>.
@@ -34,9 +36,15 @@ namespace QuaneniaSoftware.UIStudio.Bar {
 
 		/// <summary>
 		/// Puts the manager into customize mode and shows the Customize dialog, which ends it when closed.
-		/// While it is open it shows the link selected on the bars.
+		/// While it is open it shows the link selected on the bars. A manager has one dialog at a time:
+		/// an open one is brought to the front.
 		/// </summary>
 		private static void ShowCustomizer(BarManager barManager) {
+			BarCustomizerForm openForm = (BarCustomizerForm)customizers[barManager];
+			if (openForm != null) {
+				openForm.Activate();
+				return;
+			}
 			IComponentChangeService changeService = null;
 			if (barManager.Site != null)
 				changeService = (IComponentChangeService)barManager.Site.GetService(typeof(IComponentChangeService));
@@ -44,7 +52,11 @@ namespace QuaneniaSoftware.UIStudio.Bar {
 			BarCustomizerForm form = new BarCustomizerForm(changeService, barManager);
 			BarCommandLinkEventHandler handler = delegate(object sender, BarCommandLinkEventArgs e) { form.ShowLinkDetails(e.CommandLink); };
 			barManager.CustomizeSelectedCommandLinkChanged += handler;
-			form.FormClosed += delegate { barManager.CustomizeSelectedCommandLinkChanged -= handler; };
+			form.FormClosed += delegate {
+				barManager.CustomizeSelectedCommandLinkChanged -= handler;
+				customizers.Remove(barManager);
+			};
+			customizers[barManager] = form;
 			// Modeless, so links can be selected and dropped on the bars while the dialog is open.
 			form.Show();
 		}

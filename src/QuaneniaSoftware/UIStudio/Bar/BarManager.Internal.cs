@@ -107,6 +107,10 @@ namespace QuaneniaSoftware.UIStudio.Bar
 					return;
 				customizeMode = value;
 
+				// The toolbars take dropped commands only while customizing
+				foreach (DockableToolBar toolBar in dockableToolBars)
+					toolBar.AllowDrop = (customizeMode != BarCustomizeMode.None);
+
 				if (CustomizeModeChangedEvent != null)
 					CustomizeModeChangedEvent(this, EventArgs.Empty);
 			}

@@ -64,6 +64,7 @@ namespace QuaneniaSoftware.UIStudio.Bar {
 
 		protected override void OnInsertComplete(int index, object value) {
 			((DockableToolBar)value).BarManager = this.barManager;
+			((DockableToolBar)value).AllowDrop = (this.barManager.CustomizeMode != BarCustomizeMode.None);
 		}
 
 		protected override void OnRemove(int index, object value) {
