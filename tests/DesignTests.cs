@@ -73,7 +73,11 @@ namespace QuaneniaSoftware.UIStudio.Bar.Tests {
 			BarButtonCommand save = new BarButtonCommand("File", "Save", "Save", -1);
 			BarButtonCommand save2 = new BarButtonCommand("File", "Save 2", "Save 2", -1);
 			BarCommandLink link = save.CreateCommandLink();
-			CodeStatementCollection statements = Serialize(save, save2, link);
+			// The declarations, without the property assignments that follow them.
+			CodeStatementCollection statements = new CodeStatementCollection();
+			foreach (CodeStatement statement in Serialize(save, save2, link))
+				if (statement is CodeVariableDeclarationStatement)
+					statements.Add(statement);
 
 			Assert.Equal(3, statements.Count);
 			Assert.Equal("FileSave", NameOf(statements[0]));
@@ -95,17 +99,35 @@ namespace QuaneniaSoftware.UIStudio.Bar.Tests {
 		}
 
 		[Fact]
-		public void DeserializeMakesTheCommandAndTheLinkBack() {
-			BarButtonCommand save = new BarButtonCommand("File", "Save", "Save", -1);
-			CodeStatementCollection statements = Serialize(save, save.CreateCommandLink());
+		public void PropertiesAndDefaultLinksAreWrittenAfterTheDeclarationAndReadBack() {
+			BarPopupButtonCommand recent = new BarPopupButtonCommand("File", "Recent", "Recent", -1);
+			recent.Enabled = false;
+			// An image has no expression here: it is left out without failing the serialization.
+			recent.Image = new System.Drawing.Bitmap(1, 1);
+			recent.DefaultCommandLinks.Add(new BarButtonCommand("File", "First", "First", -1).CreateCommandLink());
+			BarCommandLink second = new BarButtonCommand("File", "Second", "Second", -1).CreateCommandLink();
+			second.BeginAGroup = true;
+			second.Text = "Second link";
+			recent.DefaultCommandLinks.Add(second);
+			CodeStatementCollection statements = Serialize(recent);
+			foreach (CodeStatement statement in statements)
+				if (statement is CodeAssignStatement)
+					Assert.NotNull(((CodeAssignStatement)statement).Right);
 
 			DesignerSerializationManager session = NewManager();
 			IDesignerSerializationManager manager = session;
 			using (session.CreateSession()) {
-				BarCommandLink link = (BarCommandLink)SerializerFor(manager, save).Deserialize(manager, statements);
-				Assert.IsType(save.CreateCommandLink().GetType(), link);
-				Assert.Equal("File.Save", link.CommandCore.FullName);
-				Assert.Same(link.CommandCore, manager.GetInstance("FileSave"));
+				SerializerFor(manager, recent).Deserialize(manager, statements);
+				BarPopupButtonCommand copy = (BarPopupButtonCommand)manager.GetInstance("FileRecent");
+				Assert.NotSame(recent, copy);
+				Assert.False(copy.Enabled);
+				Assert.Equal(2, copy.DefaultCommandLinks.Count);
+				Assert.Equal("File.First", copy.DefaultCommandLinks[0].CommandCore.FullName);
+				Assert.False(copy.DefaultCommandLinks[0].BeginAGroup);
+				Assert.Null(copy.DefaultCommandLinks[0].Text);
+				Assert.Equal("File.Second", copy.DefaultCommandLinks[1].CommandCore.FullName);
+				Assert.True(copy.DefaultCommandLinks[1].BeginAGroup);
+				Assert.Equal("Second link", copy.DefaultCommandLinks[1].Text);
 			}
 		}
 
