@@ -19,6 +19,13 @@ namespace QuaneniaSoftware.UIStudio.Bar {
 		}
 
 		/// <summary>
+		/// Gets the open Customize dialog of a manager, or <see langword="null"/>.
+		/// </summary>
+		internal static BarCustomizerForm GetCustomizer(BarManager barManager) {
+			return (BarCustomizerForm)customizers[barManager];
+		}
+
+		/// <summary>
 		/// Customizes the bars of the manager a command belongs to.
 		/// </summary>
 		/// <param name="barManager">The <see cref="BarManager"/> of the command.</param>
@@ -35,12 +42,12 @@ namespace QuaneniaSoftware.UIStudio.Bar {
 		}
 
 		/// <summary>
-		/// Puts the manager into customize mode and shows the Customize dialog, which ends it when closed.
-		/// While it is open it shows the link selected on the bars. A manager has one dialog at a time:
+		/// Puts the manager into customize mode and shows the Customize dialog, which ends it when closed and
+		/// tells the designer that the manager changed. While it is open it shows the link selected on the bars. A manager has one dialog at a time:
 		/// an open one is brought to the front.
 		/// </summary>
 		private static void ShowCustomizer(BarManager barManager) {
-			BarCustomizerForm openForm = (BarCustomizerForm)customizers[barManager];
+			BarCustomizerForm openForm = GetCustomizer(barManager);
 			if (openForm != null) {
 				openForm.Activate();
 				return;
@@ -55,6 +62,10 @@ namespace QuaneniaSoftware.UIStudio.Bar {
 			form.FormClosed += delegate {
 				barManager.CustomizeSelectedCommandLinkChanged -= handler;
 				customizers.Remove(barManager);
+				// The dialog's OnClosing has copied the toolbars' links into their defaults: the designer writes them.
+				IComponentChangeService formChangeService = form.GetComponentChangeService();
+				if (formChangeService != null)
+					formChangeService.OnComponentChanged(barManager, null, null, null);
 			};
 			customizers[barManager] = form;
 			// Modeless, so links can be selected and dropped on the bars while the dialog is open.

@@ -324,6 +324,14 @@ namespace QuaneniaSoftware.UIStudio.Bar
 				CommandUpdateEvent(this, e);
 		}
 
+		/// <summary>
+		/// Raises <see cref="CustomizeCommandLinkCreated"/> for a link dropped from the Customize dialog.
+		/// </summary>
+		internal void RaiseCustomizeCommandLinkCreated(BarCommandLink commandLink) {
+			if (CustomizeCommandLinkCreatedEvent != null)
+				CustomizeCommandLinkCreatedEvent(this, new BarCommandLinkEventArgs(this, commandLink));
+		}
+
 		#endregion
 
 		#region Toolbars
