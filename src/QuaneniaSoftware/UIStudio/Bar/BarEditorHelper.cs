@@ -43,8 +43,8 @@ namespace QuaneniaSoftware.UIStudio.Bar {
 
 		/// <summary>
 		/// Puts the manager into customize mode and shows the Customize dialog, which ends it when closed and
-		/// tells the designer that the manager changed. While it is open it shows the link selected on the bars. A manager has one dialog at a time:
-		/// an open one is brought to the front.
+		/// tells the designer that the manager changed. While it is open it shows the link selected on the bars.
+		/// A manager has one dialog at a time: an open one is brought to the front.
 		/// </summary>
 		private static void ShowCustomizer(BarManager barManager) {
 			BarCustomizerForm openForm = GetCustomizer(barManager);
