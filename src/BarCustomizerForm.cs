@@ -514,10 +514,12 @@ internal class BarCustomizerForm : System.Windows.Forms.Form {
         int selectedIndex = this.commandListBox.SelectedIndex;
         CommandTypeDialog dialog = new CommandTypeDialog(this.barManager, this.commandListBox.SelectedCommand, this.assemblyName, this.typeName);
         if (dialog.ShowDialog(this) == System.Windows.Forms.DialogResult.Cancel) {
+            dialog.Dispose();
             return;
         }
         this.assemblyName = dialog.GetAssemblyName();
         this.typeName = dialog.GetTypeName();
+        dialog.Dispose();
         // The previous list position is kept after the command type changes.
         this.PopulateCommands(selectedIndex);
         this.barManager.Process(new QuaneniaSoftware.UIStudio.Bar.BarProcessEventArgs(QuaneniaSoftware.UIStudio.Bar.BarProcessFlag.Layout, (object)null));
@@ -550,7 +552,8 @@ internal class BarCustomizerForm : System.Windows.Forms.Form {
     }
 
     private void newCommandButton_Click(object sender, System.EventArgs e) {
-        CommandDialog dialog = new CommandDialog(this.barManager, false, this.categoryComboBox.Text, null);
+        // As in AddCommandLinkToToolbar, the "<ALL COMMANDS>" entry is passed as an empty category.
+        CommandDialog dialog = new CommandDialog(this.barManager, false, this.categoryComboBox.Text.StartsWith("<") ? string.Empty : this.categoryComboBox.Text, null);
         dialog.ShowDialog(this);
         dialog.Dispose();
         this.PopulateCategories();
@@ -602,12 +605,14 @@ internal class BarCustomizerForm : System.Windows.Forms.Form {
             // state.
             if (toolBar.Active != (e.NewValue == CheckState.Checked)) {
                 if (!toolBar.Active) {
-                    // Activation requires a host container. Without one, only a message is shown.
+                    // Activation requires a host container. Without one, a message is shown and the
+                    // box keeps its state.
                     if (this.barManager.HostContainerControl != null) {
                         this.barManager.ActivateToolBar(toolBar);
                     }
                     else {
                         MessageBox.Show(this, "Toolbars cannot be activated on a BarManager that has no host container.", "Activation", MessageBoxButtons.OK, MessageBoxIcon.Exclamation);
+                        e.NewValue = e.CurrentValue;
                     }
                 }
                 else {
@@ -669,6 +674,7 @@ internal class BarCustomizerForm : System.Windows.Forms.Form {
         AddToolbarDialog dialog = new AddToolbarDialog(this.barManager);
         dialog.ShowDialog(this);
         if (dialog.DialogResult == System.Windows.Forms.DialogResult.Cancel) {
+            dialog.Dispose();
             return;
         }
         PopupMenu popupMenu;
@@ -712,13 +718,22 @@ internal class BarCustomizerForm : System.Windows.Forms.Form {
     private void toolbarPropertyGrid_PropertyValueChanged(object sender, PropertyValueChangedEventArgs e) {
         string propertyName = e.ChangedItem.PropertyDescriptor.Name;
         // The list is rebuilt only for properties the list shows: the name, the check box and the
-        // type column. It then reselects the same position.
+        // type column. It then reselects the edited bar, found by its Tag because a new name can
+        // sort it to another position.
         if (propertyName == "Text" || propertyName == "Active" || propertyName == "BarControlDisplayStyle") {
             int selectedIndex = -1;
+            object selectedBar = null;
             if (this.toolbarListView.SelectedItems.Count == 1) {
                 selectedIndex = this.toolbarListView.SelectedIndices[0];
+                selectedBar = this.toolbarListView.SelectedItems[0].Tag;
             }
             this.PopulateToolbars(selectedIndex);
+            foreach (ListViewItem item in this.toolbarListView.Items) {
+                if (item.Tag == selectedBar) {
+                    item.Selected = true;
+                    break;
+                }
+            }
         }
     }
 
@@ -1032,10 +1047,17 @@ internal class BarCustomizerForm : System.Windows.Forms.Form {
             // command named "Menu" a BarPopupButtonCommand.
             BarPopupButtonLink popupButtonLink = (BarPopupButtonLink)this.barManager.Commands[commandKey].CreateCommandLink();
             popupButtonLink.Text = text;
-            popupButtonLink.CommandLinks.AddRange(commandLinks);
+            // A null entry stands for a command that no longer exists; it is neither added nor
+            // counted. Example: a popup with 9 child links counts 1 + 9 = 10.
+            int count = 1;
+            foreach (BarCommandLink commandLink in commandLinks) {
+                if (commandLink != null) {
+                    popupButtonLink.CommandLinks.Add(commandLink);
+                    count++;
+                }
+            }
             barControl.CommandLinks.Add(popupButtonLink);
-            // Example: a popup with 9 child links counts 1 + 9 = 10.
-            return 1 + commandLinks.Length;
+            return count;
         }
         return 0;
     }
@@ -1050,12 +1072,14 @@ internal class BarCustomizerForm : System.Windows.Forms.Form {
         // category.
         CommandDialog dialog = new CommandDialog(this.barManager, true, this.categoryComboBox.Text.StartsWith("<") ? string.Empty : this.categoryComboBox.Text, commandName);
         if (dialog.ShowDialog(this) == System.Windows.Forms.DialogResult.Cancel) {
+            dialog.Dispose();
             return;
         }
         this.PopulateCategories();
         // The command is looked up under the category and name the dialog returned, as
         // "category.name".
         BarCommandLink commandLink = this.barManager.Commands[dialog.GetCategory() + '.' + dialog.GetName()].CreateCommandLink();
+        dialog.Dispose();
         toolBar.CommandLinks.Add(commandLink);
         this.barManager.Process(new QuaneniaSoftware.UIStudio.Bar.BarProcessEventArgs(QuaneniaSoftware.UIStudio.Bar.BarProcessFlag.Layout, (object)null));
         this.barManager.SelectCommandLink(commandLink);
@@ -1065,11 +1089,16 @@ internal class BarCustomizerForm : System.Windows.Forms.Form {
     internal void AddPopupButtonToToolbar(DockableToolBar toolBar) {
         PopupButtonDialog dialog = new PopupButtonDialog(this.barManager);
         if (dialog.ShowDialog(this) == System.Windows.Forms.DialogResult.Cancel) {
+            dialog.Dispose();
             return;
         }
-        // This assumes a "Menu.Menu" command already exists.
+        // A missing "Menu.Menu" command is created as the standard commands create it.
+        if (this.CreateCommand("Menu", "Menu", "Menu", QuaneniaSoftware.Products.UIStudio.Bar.IconResource.BarButtonCommand, Keys.None, true)) {
+            this.PopulateCategories();
+        }
         BarPopupButtonLink popupButtonLink = (BarPopupButtonLink)this.barManager.Commands["Menu.Menu"].CreateCommandLink();
         popupButtonLink.Text = dialog.GetText();
+        dialog.Dispose();
         toolBar.CommandLinks.Add(popupButtonLink);
         this.barManager.Process(new QuaneniaSoftware.UIStudio.Bar.BarProcessEventArgs(QuaneniaSoftware.UIStudio.Bar.BarProcessFlag.Layout, (object)null));
         this.barManager.SelectCommandLink(popupButtonLink);

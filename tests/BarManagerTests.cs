@@ -49,6 +49,18 @@ namespace QuaneniaSoftware.UIStudio.Bar.Tests
 		}
 
 		[Fact]
+		public void WriteLayout_WritesItsHeaderCommentAndTheBarElement()
+		{
+			// No manager: the header and the Bar element are written before the first use of one.
+			StringWriter text = new StringWriter();
+			XmlTextWriter writer = new XmlTextWriter(text);
+			Assert.Throws<NullReferenceException>(() => new BarLayoutXmlSerializer().WriteLayout(null, writer, true));
+			writer.Flush();
+			Assert.Contains("<!--", text.ToString());
+			Assert.Contains("<Bar Version=\"1.0\" Complete=\"True\"", text.ToString());
+		}
+
+		[Fact]
 		public void ReadNewCommand_ExpandsABareTypeNameIntoTheCommandsNamespace_AndKeepsCategoryAndName()
 		{
 			XmlTextReader reader = new XmlTextReader(new StringReader("<Command Type=\"BarButtonCommand\" Category=\"Standard\" Name=\"New\" Text=\"New\" ImageIndex=\"2\"/>"));

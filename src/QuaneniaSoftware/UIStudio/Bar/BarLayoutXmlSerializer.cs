@@ -211,7 +211,7 @@ public class BarLayoutXmlSerializer {
 		// Read the name
 		string name = this.ReadRequiredAttribute(@"Command", @"Name");
 		
-		// Find existing command
+		// Find existing command; for a command that no longer exists the children are skipped
 		BarCommand command = barManager.Commands[category + @"." + name];
 		
 		if (!xmlReader.IsEmptyElement) {
@@ -225,7 +225,7 @@ public class BarLayoutXmlSerializer {
 				XmlNodeType nodeType = xmlReader.NodeType;
 
 				// Check for the correct node type
-				if (nodeType == XmlNodeType.Element) {
+				if ((command != null) && (nodeType == XmlNodeType.Element)) {
 					switch (xmlReader.Name) {
 						case @"KeyboardShortcuts":
 							// Read the keyboard shortcuts
@@ -1084,7 +1084,7 @@ public class BarLayoutXmlSerializer {
 			xmlWriter.WriteStartDocument();
 			
 			// Write the header comment
-			xmlWriter.WriteComment(@"----------------------------------------------------------------------
+			xmlWriter.WriteComment(@"======================================================================
 <Bar.Manager>
    <CommandSet>
       <Commands>
@@ -1100,7 +1100,7 @@ public class BarLayoutXmlSerializer {
       </BarContents>
    </CommandSet>
 </Bar.Manager>
-----------------------------------------------------------------------");
+======================================================================");
 			
 			xmlWriter.WriteStartElement(@"Bar");
 			xmlWriter.WriteAttributeString(@"Version", @"1.0");

@@ -87,10 +87,10 @@ namespace QuaneniaSoftware.UIStudio.Bar {
 		/// <param name="atNearEdge">Whether to draw at the near edge of the bounds rather than the far edge.</param>
 		internal static void DrawGripperOutline(PaintEventArgs e, Rectangle bounds, IBarControl control, bool atNearEdge) {
 			int left;
-			// A horizontal layout draws an upright bracket shape 6 pixels wide at the left or
-			// right end of the bounds. The else branch draws the same shape turned sideways, 6
-			// pixels tall, at the top or bottom.
-			if ((control.LayoutOrientation == Orientation.Horizontal) && ((control.DisplayStyle != BarControlDisplayStyle.PopupMenu) || (control.DisplayStyle != BarControlDisplayStyle.AddRemoveButtonsPopupMenu))) {
+			// A horizontal layout, other than a popup menu's, draws an upright bracket shape 6
+			// pixels wide at the left or right end of the bounds. The else branch draws the same
+			// shape turned sideways, 6 pixels tall, at the top or bottom.
+			if ((control.LayoutOrientation == Orientation.Horizontal) && ((control.DisplayStyle != BarControlDisplayStyle.PopupMenu) && (control.DisplayStyle != BarControlDisplayStyle.AddRemoveButtonsPopupMenu))) {
 				// The far-edge case starts 6 pixels in from the right edge. For example, with
 				// bounds.Right = 100, left = 94 and the points span x = 94 to 99, inside the
 				// bounds.

@@ -173,10 +173,9 @@ namespace QuaneniaSoftware.UIStudio.Bar
 
 		/// <summary>Resets the <see cref="ResetAllPropertiesOnSystemColorChange"/> property to its default value.</summary>
 		public virtual void ResetResetAllPropertiesOnSystemColorChange() {
-			// The reset value is false while the property declares DefaultValue(true); the
-			// designer compares against the attribute, so a false value is serialized and true is
-			// treated as the default.
-			this.ResetAllPropertiesOnSystemColorChange = false;
+			// The default is true, so a new renderer follows system color changes unless a caller
+			// turns this off.
+			this.ResetAllPropertiesOnSystemColorChange = true;
 		}
 
 		/// <summary>Gets the width of a statusbar gripper.</summary>

@@ -645,7 +645,9 @@ namespace QuaneniaSoftware.UIStudio.Bar {
 		/// <returns>True if the property should be serialized; otherwise false.</returns>
         public virtual bool ShouldSerializeStatusBarPanelDefaultFont() {
             // This assumes the font is not null, which the setter guarantees.
-            return (!this.StatusBarPanelDefaultFont.Equals(SystemInformation.MenuFont));
+            // SystemInformation.MenuFont makes a new font on each call, so it is disposed here.
+            using (Font menuFont = SystemInformation.MenuFont)
+                return (!this.StatusBarPanelDefaultFont.Equals(menuFont));
         }
 
         /// <summary>

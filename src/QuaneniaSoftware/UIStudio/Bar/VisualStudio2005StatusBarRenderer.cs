@@ -390,7 +390,9 @@ namespace QuaneniaSoftware.UIStudio.Bar
 		public virtual bool ShouldSerializeStatusBarPanelDefaultFont() {
 			// Compared by value against the current menu font, so a change in system fonts can
 			// make a stored font count as customized.
-			return (!this.StatusBarPanelDefaultFont.Equals(SystemInformation.MenuFont));
+			// SystemInformation.MenuFont makes a new font on each call, so it is disposed here.
+			using (Font menuFont = SystemInformation.MenuFont)
+				return (!this.StatusBarPanelDefaultFont.Equals(menuFont));
 		}
 
 		/// <summary>Gets the default foreground color of statusbar panel text.</summary>

@@ -79,11 +79,14 @@ namespace QuaneniaSoftware.UIStudio.Bar.Design {
 
 					// Use the new instance descriptor based design-time serializer to serialize this object
 					if (hadContext) manager.Context.Push(statementCollection);
-					object result = base.SerializeWithInstanceDescriptorSerializer(manager, value);
-					// The pop is paired with the push above, so an outer serializer's context is
-					// left as it was on the normal path.
-					if (hadContext) manager.Context.Pop();
-					return result;
+					try {
+						return base.SerializeWithInstanceDescriptorSerializer(manager, value);
+					}
+					finally {
+						// The pop is paired with the push above, so an outer serializer's context
+						// is left as it was, even when the base serializer throws.
+						if (hadContext) manager.Context.Pop();
+					}
 				}
 			}
 			catch (Exception exc) {

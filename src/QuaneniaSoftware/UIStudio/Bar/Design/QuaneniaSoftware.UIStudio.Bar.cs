@@ -74,13 +74,14 @@ namespace QuaneniaSoftware.UIStudio.Bar.Design
 						if (isGlobalObject)
 							manager.Context.Push(statementCache);
 
-						object expression = base.SerializeWithInstanceDescriptorSerializer(manager, barCommandLink);
-
-						// Remove the cache from the stack
-						if (isGlobalObject)
-							manager.Context.Pop();
-
-						return expression;
+						try {
+							return base.SerializeWithInstanceDescriptorSerializer(manager, barCommandLink);
+						}
+						finally {
+							// Remove the cache from the stack, even when the base serializer throws
+							if (isGlobalObject)
+								manager.Context.Pop();
+						}
 					}
 				}
 			}
